@@ -105,6 +105,7 @@ namespace CatBinaryCS
                     if (inp.Length % 4 != 0)
                     {
                         Console.WriteLine("Invaild code");
+                        Console.ReadKey(true);
                     }
                     else
                     {
@@ -126,7 +127,7 @@ namespace CatBinaryCS
                             {
                                 // A group matching no code is dropped silently, so "????" from
                                 // encoding decodes to nothing.
-                                for (int shm = 0; shm < codeList.Length; shm++)
+                                for (int shm = 0; shm < chars.Length; shm++)
                                 {
                                     if (stri == codeList[shm])
                                     {

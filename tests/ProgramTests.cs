@@ -1,3 +1,4 @@
+using System.Threading;
 using Xunit;
 using static CatBinaryCS.Tests.Terminal;
 
@@ -27,6 +28,23 @@ namespace CatBinaryCS.Tests
             using var terminal = new Terminal();
             terminal.Run("€%null%!", Enter);
             terminal.Expect("\n????nullşşşl\r\n");
+        }
+
+        [Fact]
+        public void DecodingRejectsBadLengthsAndDropsGroupsWithNoCharacter()
+        {
+            using var terminal = new Terminal();
+            terminal.Run("abc", Down, Enter);
+            terminal.Expect("Invaild code");
+            Thread.Sleep(1000);
+            Assert.DoesNotContain("->Encoding", terminal.Screen);
+            terminal.Send("x");
+            terminal.Expect("->Encoding");
+
+            terminal.Run("gttglele????nullgtgt", Down, Enter);
+            terminal.Expect("\nas\r\n");
+            terminal.Send("x");
+            terminal.Expect("->Encoding");
         }
     }
 }
