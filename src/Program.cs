@@ -111,12 +111,7 @@ namespace CatBinaryCS
                     {
                         for (int i = 0; i < inp.Length; i += 4)
                         {
-                            char[] array = new char[] { inp[i], inp[i + 1], inp[i + 2], inp[i + 3] };
-                            string stri = "";
-                            for (int dz = 0; dz < array.Length; dz++)
-                            {
-                                stri += array[dz].ToString();
-                            }
+                            string stri = inp.Substring(i, 4);
 
                             // A "null" group adds no character to the output.
                             if (stri == "null")
