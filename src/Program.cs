@@ -111,10 +111,10 @@ namespace CatBinaryCS
                     {
                         for (int i = 0; i < inp.Length; i += 4)
                         {
-                            string stri = inp.Substring(i, 4);
+                            string group = inp.Substring(i, 4);
 
                             // A "null" group adds no character to the output.
-                            if (stri == "null")
+                            if (group == "null")
                             {
                                 res += string.Empty;
                             }
@@ -122,11 +122,11 @@ namespace CatBinaryCS
                             {
                                 // A group matching no code is dropped silently, so "????" from
                                 // encoding decodes to nothing.
-                                for (int shm = 0; shm < chars.Length; shm++)
+                                for (int index = 0; index < chars.Length; index++)
                                 {
-                                    if (stri == codeList[shm])
+                                    if (group == codeList[index])
                                     {
-                                        res += chars[codeList.ToList().FindIndex(n => n == stri)].ToString();
+                                        res += chars[codeList.ToList().FindIndex(n => n == group)].ToString();
                                     }
                                 }
                             }
